@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.Threading;
 using System.Windows.Forms;
 using System.Security.Cryptography;
+using System.Runtime.InteropServices.ComTypes;
 
 using mshtml;
 
