@@ -25,7 +25,7 @@ namespace PortfolioFileProcessor
                 case ErrorCode.InputFileParameterWasMissing:
                 case ErrorCode.OutputFileParameterWasMissing:
                     description += "\nBad command line parameters. The expected format is:\n";
-                    description += @"PortfolioImageExtractor.exe ""InputFile=C:\Folder Name\using quotes for grouping\FileName.pdf"" OutputFilePath=C:\Tmp\TempFile.jpg [PageNumber=0-BasedNumber] [MaxWidth=FullSize] [MaxHeight=FullSize]" + "\n";
+                    description += @"PortfolioImageExtractor.exe ""InputFile=C:\Folder Name\using quotes for grouping\FileName.pdf"" OutputFile=C:\Tmp\TempFile.jpg [PageNumber=0-BasedNumber] [MaxWidth=FullSize] [MaxHeight=FullSize]" + "\n";
                     break;
                 default:
                     break;
