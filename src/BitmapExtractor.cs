@@ -20,6 +20,9 @@ namespace PortfolioFileProcessor
             {
                 int width = inputImage.Width;
                 int height = inputImage.Height;
+                // A zero limit (CliParams.FULL_SIZE) leaves that side unlimited.
+                if (maxWidth == CliParams.FULL_SIZE) maxWidth = width;
+                if (maxHeight == CliParams.FULL_SIZE) maxHeight = height;
 
                 float scale = 1.0F;
 

@@ -212,18 +212,9 @@ namespace PortfolioFileProcessor
 
          // Scale widely-proportioned images to fit into a div with maxWidth < maxHeight nicely.
          // Scale tall-proportioned images to fit into a div with maxWidth > maxHeight nicely.
-         float scaleFactor = 1.0f;
-         // Only the smaller limit decides the factor, and the other side is not checked. For
-         // example, with a 1000x500 image and limits 200x400, the factor is 200/1000 = 0.2, giving
-         // 200x100. With equal limits the factor stays 1 and the image is not resized at all.
-         if (cliParams.maxWidth < cliParams.maxHeight)
-         {
-            scaleFactor = (float)cliParams.maxWidth / bitmap.Width;
-         }
-         else if (cliParams.maxHeight < cliParams.maxWidth)
-         {
-            scaleFactor = (float)cliParams.maxHeight / bitmap.Height;
-         }
+         // The smaller of the two ratios keeps both sides inside the limits. For example, with a
+         // 1000x500 image and limits 200x400, the factor is min(0.2, 0.8) = 0.2, giving 200x100.
+         float scaleFactor = Math.Min((float)cliParams.maxWidth / bitmap.Width, (float)cliParams.maxHeight / bitmap.Height);
 
          if (scaleFactor != 1.0f)
          {

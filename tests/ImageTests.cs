@@ -30,6 +30,49 @@ namespace PortfolioFileProcessor.Tests
       }
 
       /// <summary>
+      /// A limit of zero, or none, leaves that side unlimited, and the image extractor itself
+      /// succeeds, with no fallback to the shell.
+      /// </summary>
+      [Fact]
+      public void MissingLimitLeavesThatSideUnlimited()
+      {
+         String folder = Exe.NewFolder();
+         String input = Path.Combine(folder, "in.png");
+         Exe.WritePng(input, 400, 200);
+         String printed;
+
+         Assert.Equal(0, Exe.Run(out printed, "InputFile=" + input, "OutputFile=" + Path.Combine(folder, "full.png")));
+         Assert.Equal("Success", printed.Trim());
+         Assert.Equal(0, Exe.Run(out printed, "InputFile=" + input, "OutputFile=" + Path.Combine(folder, "narrow.png"), "MaxWidth=100"));
+         Assert.Equal("Success", printed.Trim());
+         using (Image full = Image.FromFile(Path.Combine(folder, "full.png")))
+         using (Image narrow = Image.FromFile(Path.Combine(folder, "narrow.png")))
+         {
+            Assert.Equal(new Size(400, 200), full.Size);
+            Assert.Equal(new Size(100, 50), narrow.Size);
+         }
+      }
+
+      /// <summary>
+      /// With equal limits, the image is scaled by the smaller of the two ratios.
+      /// </summary>
+      [Fact]
+      public void MetafileIsFittedIntoEqualLimits()
+      {
+         String folder = Exe.NewFolder();
+         String input = Path.Combine(folder, "in.wmf");
+         String output = Path.Combine(folder, "out.png");
+         WriteWmf(input);
+         String printed;
+
+         Assert.Equal(0, Exe.Run(out printed, "InputFile=" + input, "OutputFile=" + output, "MaxWidth=50", "MaxHeight=50"));
+         using (Image image = Image.FromFile(output))
+         {
+            Assert.Equal(new Size(50, 25), image.Size);
+         }
+      }
+
+      /// <summary>
       /// A metafile is drawn onto a white background.
       /// </summary>
       [Fact]
