@@ -28,6 +28,7 @@ namespace PortfolioFileProcessor
             // Page index 0 is the sheet's first printed page. The stream stays open because
             // Image.FromStream needs it for the image's lifetime.
             sr.ToImage(0, stream);
+            stream.Position = 0;
             return Image.FromStream(stream);
         }
 

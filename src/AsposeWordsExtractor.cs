@@ -43,6 +43,7 @@ namespace PortfolioFileProcessor
 
             MemoryStream mStream = new MemoryStream();
             doc.Save(mStream, opts);
+            mStream.Position = 0;
 
             return System.Drawing.Image.FromStream(mStream);
         }
