@@ -2,6 +2,7 @@
 // RichEditControl onto US Letter pages and draws a page, black on white, as an image.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Text;
@@ -14,7 +15,7 @@ namespace DevExpress.XtraPrinting
    /// <summary>
    /// The document that a link creates.
    /// </summary>
-   public class PrintingSystem
+   public class PrintingSystem : Component
    {
       public int PageCount { get; internal set; }
    }
@@ -47,7 +48,7 @@ namespace DevExpress.XtraPrintingLinks
    /// <summary>
    /// Lays out the text of a RichEditControl on pages.
    /// </summary>
-   public class PrintableComponentLink
+   public class PrintableComponentLink : System.ComponentModel.Component
    {
       // US Letter with 1 inch margins, in inches, and a 12 pt font with 1.2 line spacing.
       private const float PageWidth = 8.5f;

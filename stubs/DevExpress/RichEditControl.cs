@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress RichEdit control, which is not served here: it reads the text of
 // a plain-text, RTF or Open XML document, a line a paragraph.
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -12,7 +13,7 @@ namespace DevExpress.XtraRichEdit
    /// <summary>
    /// Holds the text of a loaded document.
    /// </summary>
-   public class RichEditControl
+   public class RichEditControl : Component
    {
       /// <summary>
       /// The document's text, its paragraphs separated by line breaks.
