@@ -22,8 +22,9 @@ namespace PortfolioFileProcessor
             if (retval == 0)
             {
                 String path = outPathBuffer.ToString();
-                Image img = new Bitmap(path);
-                // The temporary file is deleted once it has been loaded, leaving nothing behind.
+                // The image is read from a copy of the file's bytes, so the file is not held open
+                // and can be deleted once it has been loaded, leaving nothing behind.
+                Image img = new Bitmap(new MemoryStream(File.ReadAllBytes(path)));
                 File.Delete(path);
                 return Program.PasteImageOntoWhiteBackground(img);
             }
