@@ -43,8 +43,9 @@ namespace PortfolioFileProcessor
                     }
                 }
 
-                int adjustedWidth = (int)(width * scale);
-                int adjustedHeight = (int)(height * scale);
+                // At least one pixel a side, as truncation gives zero for a very small scale.
+                int adjustedWidth = Math.Max(1, (int)(width * scale));
+                int adjustedHeight = Math.Max(1, (int)(height * scale));
 
                 // The new bitmap outlives the input image's using block, and the caller owns it.
                 Bitmap outputImage = new Bitmap(adjustedWidth, adjustedHeight);

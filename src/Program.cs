@@ -218,9 +218,9 @@ namespace PortfolioFileProcessor
 
          if (scaleFactor != 1.0f)
          {
-            // Truncation to int can yield zero for a very small factor, which the Bitmap
-            // constructor rejects.
-            Image dest = new Bitmap(bitmap, (int)(bitmap.Width * scaleFactor), (int)(bitmap.Height * scaleFactor));
+            // Each side is at least one pixel, as the Bitmap constructor rejects zero, which
+            // truncation to int gives for a very small factor.
+            Image dest = new Bitmap(bitmap, Math.Max(1, (int)(bitmap.Width * scaleFactor)), Math.Max(1, (int)(bitmap.Height * scaleFactor)));
             // The source is disposed only after the copy exists, because the new Bitmap reads from
             // it.
             bitmap.Dispose();
