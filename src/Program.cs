@@ -514,7 +514,10 @@ namespace PortfolioFileProcessor
             // finally block closes the package.
             foreach (DocumentFormat.OpenXml.Packaging.ThumbnailPart thumbPart in package.GetPartsOfType<DocumentFormat.OpenXml.Packaging.ThumbnailPart>())
             {
-               return Program.PasteImageOntoWhiteBackground(new Bitmap(package.Package.GetPart(thumbPart.Uri).GetStream()));
+               using (Bitmap thumbnail = new Bitmap(package.Package.GetPart(thumbPart.Uri).GetStream()))
+               {
+                  return Program.PasteImageOntoWhiteBackground(thumbnail);
+               }
             }
          }
          finally

@@ -14,7 +14,10 @@ namespace PortfolioFileProcessor
             if (File.Exists(inputPath) == false) throw new ImagingError(ErrorCode.CantOpenInputFile);
 
             // The size is the shell's extra-large thumbnail, not maxWidth or maxHeight.
-            return ShellFile.FromFilePath(inputPath).Thumbnail.ExtraLargeBitmap;
+            using (ShellFile shellFile = ShellFile.FromFilePath(inputPath))
+            {
+                return shellFile.Thumbnail.ExtraLargeBitmap;
+            }
         }
     }
 }

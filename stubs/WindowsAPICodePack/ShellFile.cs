@@ -9,7 +9,7 @@ namespace Microsoft.WindowsAPICodePack.Shell
    /// <summary>
    /// A file as the shell sees it.
    /// </summary>
-   public class ShellFile
+   public class ShellFile : IDisposable
    {
       private ShellFile(String path)
       {
@@ -22,6 +22,13 @@ namespace Microsoft.WindowsAPICodePack.Shell
       }
 
       public ShellThumbnail Thumbnail { get; private set; }
+
+      /// <summary>
+      /// Holds nothing to release: each thumbnail opens and closes the file itself.
+      /// </summary>
+      public void Dispose()
+      {
+      }
    }
 
    /// <summary>
