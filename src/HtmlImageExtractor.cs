@@ -22,51 +22,54 @@ namespace PortfolioFileProcessor
             if (maxWidth == 0) maxWidth = 2000;
             if (maxHeight == 0) maxHeight = 2000;
 
-            browser = new WebBrowser();
-            browser.Width = 800;   // These numbers initially defined the size of the rendering, but
-            browser.Height = 600;  // they are replaced by more accurate numbers below
-            browser.ScriptErrorsSuppressed = true;   // Give us control over handling the script errors maneuver
-            browser.ScrollBarsEnabled = false;
-            browser.AllowNavigation = false;       // Don't follow links to other pages.
-            // Both handlers are attached before Navigate so the Navigated event cannot fire
-            // unhandled.
-            browser.Navigated += new WebBrowserNavigatedEventHandler(browser_Navigated);
-            browser.NewWindow += new System.ComponentModel.CancelEventHandler(browser_NewWindow);          // Avoid popups being opened in another window.
-
-            // Add path parameter as file, navigate
-
-            String path = String.Format("file:///{0}", inputPath);
-
-            browser.Navigate(path);
-
-            // Wait for the the file to load or timeout
-
-            DateTime startTime = DateTime.Now;
-
-            // The control runs on this thread, so Application.DoEvents must pump messages or
-            // ReadyState would never advance. The loop polls every half second and gives up after
-            // three minutes.
-            while (browser.ReadyState != WebBrowserReadyState.Complete)
+            // The control is disposed however the extraction ends.
+            using (browser = new WebBrowser())
             {
-                Application.DoEvents();
-                Thread.Sleep(500);
-                if ((DateTime.Now - startTime).TotalSeconds > 3 * 60) // 3 minute timeout
+                browser.Width = 800;   // These numbers initially defined the size of the rendering, but
+                browser.Height = 600;  // they are replaced by more accurate numbers below
+                browser.ScriptErrorsSuppressed = true;   // Give us control over handling the script errors maneuver
+                browser.ScrollBarsEnabled = false;
+                browser.AllowNavigation = false;       // Don't follow links to other pages.
+                // Both handlers are attached before Navigate so the Navigated event cannot fire
+                // unhandled.
+                browser.Navigated += new WebBrowserNavigatedEventHandler(browser_Navigated);
+                browser.NewWindow += new System.ComponentModel.CancelEventHandler(browser_NewWindow);          // Avoid popups being opened in another window.
+
+                // Add path parameter as file, navigate
+
+                String path = String.Format("file:///{0}", inputPath);
+
+                browser.Navigate(path);
+
+                // Wait for the the file to load or timeout
+
+                DateTime startTime = DateTime.Now;
+
+                // The control runs on this thread, so Application.DoEvents must pump messages or
+                // ReadyState would never advance. The loop polls every half second and gives up after
+                // three minutes.
+                while (browser.ReadyState != WebBrowserReadyState.Complete)
                 {
-                    browser.Stop();
+                    Application.DoEvents();
+                    Thread.Sleep(500);
+                    if ((DateTime.Now - startTime).TotalSeconds > 3 * 60) // 3 minute timeout
+                    {
+                        browser.Stop();
+                        throw new ImagingError(ErrorCode.CantOpenInputFile);
+                    }
+                }
+
+
+                // A document URL that differs from the requested one means the file itself was not
+                // what loaded.
+                if (browser.Url.Equals(browser.Document.Url) == false)
+                {
                     throw new ImagingError(ErrorCode.CantOpenInputFile);
                 }
-            }
-
-
-            // A document URL that differs from the requested one means the file itself was not
-            // what loaded.
-            if (browser.Url.Equals(browser.Document.Url) == false)
-            {
-                throw new ImagingError(ErrorCode.CantOpenInputFile);
-            }
          
 
-            return GetBitmapFromLoadedDocument(maxWidth, maxHeight);
+                return GetBitmapFromLoadedDocument(maxWidth, maxHeight);
+            }
         }
 
 
