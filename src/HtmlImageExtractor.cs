@@ -27,7 +27,7 @@ namespace PortfolioFileProcessor
             {
                 browser.Width = 800;   // These numbers initially defined the size of the rendering, but
                 browser.Height = 600;  // they are replaced by more accurate numbers below
-                browser.ScriptErrorsSuppressed = true;   // Give us control over handling the script errors maneuver
+                browser.ScriptErrorsSuppressed = true;   // Give us control over handling script errors
                 browser.ScrollBarsEnabled = false;
                 browser.AllowNavigation = false;       // Don't follow links to other pages.
                 // Both handlers are attached before Navigate so the Navigated event cannot fire
@@ -41,7 +41,7 @@ namespace PortfolioFileProcessor
 
                 browser.Navigate(path);
 
-                // Wait for the the file to load or timeout
+                // Wait for the file to load or timeout
 
                 DateTime startTime = DateTime.Now;
 
@@ -87,29 +87,28 @@ namespace PortfolioFileProcessor
         */
         private void browser_Navigated(object sender, WebBrowserNavigatedEventArgs e)
         {
-            // currentDocument
-            HtmlDocument tmpAssistDoc = browser.Document;
+            HtmlDocument currentDocument = browser.Document;
 
             // If no script, return
-            if (tmpAssistDoc.GetElementsByTagName("script").Count == 0)
+            if (currentDocument.GetElementsByTagName("script").Count == 0)
             {
                 return;   // So as not to inject an unnecessary script
             }
             // Otherwise get head element
-            HtmlElementCollection tmpHeadCollct = tmpAssistDoc.GetElementsByTagName("head");
+            HtmlElementCollection headElements = currentDocument.GetElementsByTagName("head");
             // If not exist, return
-            if (tmpHeadCollct.Count == 0) return;
-            HtmlElement tmpHeadObj = tmpHeadCollct[0];
+            if (headElements.Count == 0) return;
+            HtmlElement head = headElements[0];
 
-            // Create an intended element
-            HtmlElement tmpAssistScriptNode = tmpAssistDoc.CreateElement("script");
+            // Create the script element to inject
+            HtmlElement scriptNode = currentDocument.CreateElement("script");
             // Confirm returns false and prompt returns its default value, so scripts carry on
             // without waiting for input.
-            IHTMLScriptElement tmpScriptElmt = (IHTMLScriptElement)tmpAssistScriptNode.DomElement;
+            IHTMLScriptElement scriptElement = (IHTMLScriptElement)scriptNode.DomElement;
             // set JavaScript function
-            tmpScriptElmt.text = "function alert(a){}; function confirm(a){return false;}; function prompt(a, b){return b;};";
+            scriptElement.text = "function alert(a){}; function confirm(a){return false;}; function prompt(a, b){return b;};";
             // Set the element to be inserted 
-            tmpHeadObj.InsertAdjacentElement(HtmlElementInsertionOrientation.AfterBegin, tmpAssistScriptNode);
+            head.InsertAdjacentElement(HtmlElementInsertionOrientation.AfterBegin, scriptNode);
         }
 
         /// <summary>
