@@ -23,8 +23,8 @@ namespace PortfolioFileProcessor
             // The page size at 72 DPI and zoom 1.0 is the baseline that the scales below divide
             // into.
             Size sizeForCurrentResolution = doc.GetPageInfo((int)pageNum).GetSizeInPixels(1.0F, resolution);
-            float heightScale = (float)maxWidth / ((float)sizeForCurrentResolution.Width);
-            float widthScale = (float)maxHeight / ((float)sizeForCurrentResolution.Height);
+            float widthScale = (float)maxWidth / sizeForCurrentResolution.Width;
+            float heightScale = (float)maxHeight / sizeForCurrentResolution.Height;
 
             // The smaller ratio keeps the whole page inside the bounds. For example, a 612x792
             // page in a 300x300 box gives 0.49 and 0.38. At 0.38 the render is about 27 DPI and

@@ -30,8 +30,8 @@ namespace PortfolioFileProcessor
                 // box gives ratios 0.2 and 0.27, so the output is 800x600.
                 if (maxWidth < width || maxHeight < height)
                 {
-                    float heightScale = (float)maxWidth / (float)width;
-                    float widthScale = (float)maxHeight / (float)height;
+                    float widthScale = (float)maxWidth / width;
+                    float heightScale = (float)maxHeight / height;
 
                     if (widthScale < heightScale)
                     {
