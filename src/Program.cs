@@ -238,63 +238,63 @@ namespace PortfolioFileProcessor
       private static ImageExtractor GetExtractorForFile(CliParams cliParams)
       {
          // Path.GetExtension includes the leading dot, and the case is folded so ".DOCX" matches.
-         String lowerCasePath = Path.GetExtension(cliParams.inputPath).ToLower();
-         if (lowerCasePath.Equals(".doc") || 
-             lowerCasePath.Equals(".dot") ||
-             lowerCasePath.Equals(".docx") || 
-             lowerCasePath.Equals(".dotx") ||
-             lowerCasePath.Equals(".docm") || 
-             lowerCasePath.Equals(".dotm") ||
-             lowerCasePath.Equals(".rtf") || 
-             lowerCasePath.Equals(".txt") ||
-             lowerCasePath.Equals(".text") )
+         String lowerCaseExtension = Path.GetExtension(cliParams.inputPath).ToLower();
+         if (lowerCaseExtension.Equals(".doc") || 
+             lowerCaseExtension.Equals(".dot") ||
+             lowerCaseExtension.Equals(".docx") || 
+             lowerCaseExtension.Equals(".dotx") ||
+             lowerCaseExtension.Equals(".docm") || 
+             lowerCaseExtension.Equals(".dotm") ||
+             lowerCaseExtension.Equals(".rtf") || 
+             lowerCaseExtension.Equals(".txt") ||
+             lowerCaseExtension.Equals(".text") )
          {
             return new RichTextPreviewImageExtractor();
          }
-         else if (lowerCasePath.Equals(".xls") ||
-                  lowerCasePath.Equals(".xlsb") ||
-                  lowerCasePath.Equals(".xlm") ||
-                  lowerCasePath.Equals(".xlc") ||
-                  lowerCasePath.Equals(".xlw") ||
-                  lowerCasePath.Equals(".xlt"))
+         else if (lowerCaseExtension.Equals(".xls") ||
+                  lowerCaseExtension.Equals(".xlsb") ||
+                  lowerCaseExtension.Equals(".xlm") ||
+                  lowerCaseExtension.Equals(".xlc") ||
+                  lowerCaseExtension.Equals(".xlw") ||
+                  lowerCaseExtension.Equals(".xlt"))
          {
             return new AsposeCellsExtractor();
          }
-         else if (lowerCasePath.Equals(".ppt") ||
-                  lowerCasePath.Equals(".pot") ||
-                  lowerCasePath.Equals(".pps") ||
-                  lowerCasePath.Equals(".ppa"))
+         else if (lowerCaseExtension.Equals(".ppt") ||
+                  lowerCaseExtension.Equals(".pot") ||
+                  lowerCaseExtension.Equals(".pps") ||
+                  lowerCaseExtension.Equals(".ppa"))
          {
             return new AsposeSlidesExtractor();
          }
-         else if (IsPowerPointXml(lowerCasePath))
+         else if (IsPowerPointXml(lowerCaseExtension))
          {
             return new AsposeSlidesExtractor();
          }
-         else if (lowerCasePath.Equals(".xlsx") ||
-                  lowerCasePath.Equals(".xlsm") ||
-                  lowerCasePath.Equals(".xltx") ||
-                  lowerCasePath.Equals(".xlam") ||
-                  lowerCasePath.Equals(".xltm"))
+         else if (lowerCaseExtension.Equals(".xlsx") ||
+                  lowerCaseExtension.Equals(".xlsm") ||
+                  lowerCaseExtension.Equals(".xltx") ||
+                  lowerCaseExtension.Equals(".xlam") ||
+                  lowerCaseExtension.Equals(".xltm"))
          {
             return new AsposeCellsExtractor();
          }
-         else if (lowerCasePath.Equals(".htm") ||
-                  lowerCasePath.Equals(".html"))
+         else if (lowerCaseExtension.Equals(".htm") ||
+                  lowerCaseExtension.Equals(".html"))
          {
             return new HtmlImageExtractor();
          }
-         else if (lowerCasePath.Equals(".wmf"))
+         else if (lowerCaseExtension.Equals(".wmf"))
          {
             return new WMFExtractor();
          }
-         else if (lowerCasePath.Equals(".bmp") ||
-            lowerCasePath.Equals(".jpg") ||
-            lowerCasePath.Equals(".jpeg") ||
-            lowerCasePath.Equals(".tif") ||
-            lowerCasePath.Equals(".tiff") ||
-            lowerCasePath.Equals(".gif") ||
-            lowerCasePath.Equals(".png"))
+         else if (lowerCaseExtension.Equals(".bmp") ||
+            lowerCaseExtension.Equals(".jpg") ||
+            lowerCaseExtension.Equals(".jpeg") ||
+            lowerCaseExtension.Equals(".tif") ||
+            lowerCaseExtension.Equals(".tiff") ||
+            lowerCaseExtension.Equals(".gif") ||
+            lowerCaseExtension.Equals(".png"))
          {
             return new BitmapExtractor();
          }
