@@ -19,8 +19,8 @@ namespace PortfolioFileProcessor
         public System.Drawing.Image ExtractImage(string inputPath, uint pageNum, int maxWidth, int maxHeight)
         {
             // Zero means no limit given, so each side is capped at 2000 pixels instead.
-            if (maxWidth == 0) maxWidth = 2000;
-            if (maxHeight == 0) maxHeight = 2000;
+            if (maxWidth == CliParams.FULL_SIZE) maxWidth = 2000;
+            if (maxHeight == CliParams.FULL_SIZE) maxHeight = 2000;
 
             // The control is disposed however the extraction ends.
             using (browser = new WebBrowser())

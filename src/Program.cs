@@ -27,8 +27,8 @@ namespace PortfolioFileProcessor
       /// <summary>
       /// Zero (FULL_SIZE) means no width limit; negative input is turned into zero while parsing.
       /// </summary>
-      public int maxWidth = 0;
-      public int maxHeight = 0;
+      public int maxWidth = FULL_SIZE;
+      public int maxHeight = FULL_SIZE;
       public const int FULL_SIZE = 0;
    }
 
@@ -84,7 +84,7 @@ namespace PortfolioFileProcessor
                // GetDirectoryName returns an empty string for a bare file name; CreateDirectory on
                // that would throw, so it is skipped.
                if (directory != "" && directory != " " && directory != ".")
-                  Directory.CreateDirectory(Path.GetDirectoryName(cliParams.outputPath));
+                  Directory.CreateDirectory(directory);
                // The format comes from the output extension, so an unknown extension fails here
                // after the directory is already created.
                bitmap.Save(cliParams.outputPath, GetImageFormatFromPath(cliParams.outputPath));
@@ -373,8 +373,8 @@ namespace PortfolioFileProcessor
       {
          cliParams = new CliParams();
          cliParams.pageNum = 0;
-         cliParams.maxWidth = 0;
-         cliParams.maxHeight = 0;
+         cliParams.maxWidth = CliParams.FULL_SIZE;
+         cliParams.maxHeight = CliParams.FULL_SIZE;
 
          // The values come from GetCommandLineArgs, not from Main's args; index 0 is the program
          // path, so the loop starts at 1.
@@ -425,7 +425,7 @@ namespace PortfolioFileProcessor
                // Zero or a negative number means FULL_SIZE, i.e. no limit on that side.
                if (cliParams.maxWidth <= 0)
                {
-                  cliParams.maxWidth = 0;
+                  cliParams.maxWidth = CliParams.FULL_SIZE;
                }
             }
             else if (argName.Equals("maxheight"))
@@ -433,7 +433,7 @@ namespace PortfolioFileProcessor
                cliParams.maxHeight = Int32.Parse(value);
                if (cliParams.maxHeight <= 0)
                {
-                  cliParams.maxHeight = 0;
+                  cliParams.maxHeight = CliParams.FULL_SIZE;
                }
             }
             else
